@@ -124,7 +124,7 @@ public class Data : MonoBehaviour {
         MakePool(aim, poolObj.transform, 6, aim_Pool);
         MakePool(human, poolObj.transform, 4, human_Pool);
         MakePool(goldObj, poolObj.transform, 6, gold_Pool);
-        MakePool(aim, poolObj.transform, 6, aim_Pool);
+        MakePool(birdObj, poolObj.transform, 6, bird_Pool);
 
         path = Application.persistentDataPath + "highnoon.dat";
     }
