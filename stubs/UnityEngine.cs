@@ -14,7 +14,7 @@ namespace UnityEngine {
 
         public static Object Instantiate(Object original)
         {
-            return ((GameObject)original).Clone(null);
+            return ((GameObject)original).Clone();
         }
 
         public static void Destroy(Object obj)
@@ -57,8 +57,6 @@ namespace UnityEngine {
         bool active = true;
         public Transform transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -66,7 +64,6 @@ namespace UnityEngine {
             all.Add(this);
         }
 
-        public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value)
@@ -110,21 +107,17 @@ namespace UnityEngine {
                 child.gameObject.Wake();
         }
 
-        internal GameObject Clone(Transform papa)
+        internal GameObject Clone()
         {
-            GameObject copy = new GameObject(papa == null ? name + "(Clone)" : name);
+            GameObject copy = new GameObject(name + "(Clone)");
             copy.active = active;
-            copy.transform.parent = papa;
             foreach(Component c in comps)
             {
                 Component cc = c.Copy();
                 cc.gameObject = copy;
                 copy.comps.Add(cc);
             }
-            foreach(Transform child in transform.children.ToArray())
-                child.gameObject.Clone(copy.transform);
-            if(papa == null)
-                copy.Wake();
+            copy.Wake();
             return copy;
         }
 
@@ -143,7 +136,6 @@ namespace UnityEngine {
     public class Component : Object {
         internal bool awake, started;
         public GameObject gameObject { get; internal set; }
-        public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() where T : Component
@@ -322,12 +314,10 @@ namespace UnityEngine {
     // no sound device: it keeps what it was last asked to play
     public class AudioSource : Behaviour {
         public AudioClip lastClip;
-        public float lastVolume;
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             lastClip = clip;
-            lastVolume = volumeScale;
         }
     }
 

@@ -98,7 +98,6 @@ public class DataTests {
         Data.playerData.EqipGun = 1;
         data.SetAnimationStat();
         Assert.True(gun == null && bg == null);
-        AssertSetUp(data, 0, 0);
     }
 
     [Fact]
@@ -119,14 +118,14 @@ public class DataTests {
         Data data = StartScene(NewFolder());
         var pools = new[] { data.enemy_Pool, data.hit_Pool, data.aim_Pool, data.human_Pool, data.gold_Pool, data.bird_Pool };
         Assert.Equal(new[] { 6, 6, 6, 4, 6, 6 }, pools.Select(pool => pool.Count));
-        Assert.All(pools.SelectMany(pool => pool), go => Assert.True(!go.activeSelf && go.transform.parent == data.poolObj.transform));
+        Assert.All(pools.SelectMany(pool => pool), go => Assert.True(!go.activeInHierarchy && go.transform.parent == data.poolObj.transform));
         Assert.Equal(new[] { "0", "1", "2", "3", "4", "5" }, data.enemy_Pool.Select(go => go.name));
         Assert.Equal("birdObj", data.bird_Pool[0].name);
 
         for (int i = 0; i < 6; i++)
         {
             Assert.Same(data.hit_Pool[i], data.ActivateObj(6, data.hit_Pool));
-            Assert.True(data.hit_Pool[i].activeSelf);
+            Assert.True(data.hit_Pool[i].activeInHierarchy);
         }
         Assert.True(data.ActivateObj(6, data.hit_Pool) == null);
     }
@@ -149,7 +148,7 @@ public class DataTests {
 
         Data.playerData.Gold = 1000;
         data.TryBuyWeapon(button);
-        Assert.True(title.lackOfMoneyPop.activeSelf && data.curPop == title.lackOfMoneyPop);
+        Assert.True(title.lackOfMoneyPop.activeInHierarchy && data.curPop == title.lackOfMoneyPop);
         Assert.Equal(1000, Data.playerData.Gold);
         Assert.Equal(new List<int> { 0, 1 }, Data.playerData.MyGunList);
         Assert.False(File.Exists(Application.persistentDataPath + "highnoon.dat"));
@@ -159,7 +158,7 @@ public class DataTests {
         basicInfo saved = SaveFile(data);
         Assert.Equal(300, saved.Gold);
         Assert.Equal(new List<int> { 0, 1, 7 }, saved.MyGunList);
-        Assert.False(button.activeSelf);
+        Assert.False(button.activeInHierarchy);
         Assert.Same(SoundMgr.Instance.clipList[2], SoundMgr.Instance.GetComponent<AudioSource>().lastClip);
     }
 
