@@ -51,9 +51,9 @@ public static class Program {
         if(args.Length > 0)
         {
             Directory.CreateDirectory(args[0]);
-            Application.persistentDataPath = Path.TrimEndingDirectorySeparator(args[0]) + "/";
+            Application.persistentDataPath = args[0];
         }
-        string path = Application.persistentDataPath + "highnoon.dat";
+        string path = Path.Combine(Application.persistentDataPath, "highnoon.dat");
         bool saved = File.Exists(path);
 
         Data data = LayOutScene();

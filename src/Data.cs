@@ -126,7 +126,7 @@ public class Data : MonoBehaviour {
         MakePool(goldObj, poolObj.transform, 6, gold_Pool);
         MakePool(birdObj, poolObj.transform, 6, bird_Pool);
 
-        path = Application.persistentDataPath + "highnoon.dat";
+        path = Path.Combine(Application.persistentDataPath, "highnoon.dat");
     }
 
     void Start()
@@ -241,10 +241,10 @@ public class Data : MonoBehaviour {
     public T BinaryDeserialize<T>(string filePath)
     {
         BinaryFormatter binaryFormatter = new BinaryFormatter();
-        FileStream fileStream = new FileStream(filePath, FileMode.Open);
-        T t = (T)binaryFormatter.Deserialize(fileStream);
-        fileStream.Close();
-        return t;
+        using (FileStream fileStream = new FileStream(filePath, FileMode.Open))
+        {
+            return (T)binaryFormatter.Deserialize(fileStream);
+        }
     }
 
     public void SaveData()
@@ -760,8 +760,8 @@ public class Data : MonoBehaviour {
 
     public void RankingMath()
     {
-        playerData.R_Accuracy = playerData.R_kill / playerData.R_shot * 100d;
-        playerData.R_Critical = playerData.R_head / playerData.R_kill / playerData.R_shot * 100d;
+        playerData.R_Accuracy = playerData.R_shot == 0 ? 0 : playerData.R_kill / playerData.R_shot * 100d;
+        playerData.R_Critical = playerData.R_kill == 0 ? 0 : playerData.R_head / playerData.R_kill * 100d;
     }
 
     public void SetRandomData()

@@ -171,7 +171,13 @@ public class DataTests {
         Data.playerData.R_head = 1;
         data.RankingMath();
         Assert.Equal(75d, Data.playerData.R_Accuracy);
-        Assert.Equal(1d / 3 / 4 * 100, Data.playerData.R_Critical);
+        Assert.Equal(1d / 3 * 100, Data.playerData.R_Critical);
+
+        // before any shot or kill
+        Data.playerData.R_kill = Data.playerData.R_shot = Data.playerData.R_head = 0;
+        data.RankingMath();
+        Assert.Equal(0d, Data.playerData.R_Accuracy);
+        Assert.Equal(0d, Data.playerData.R_Critical);
     }
 
     [Fact]
