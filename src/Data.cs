@@ -5,7 +5,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic; 
 using System;
 using Spine;
-using spineObj = Spine.spineObj;
 
 public class Data : MonoBehaviour {
 
