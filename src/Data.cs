@@ -729,14 +729,14 @@ public class Data : MonoBehaviour {
         }
     }
 
-    public void TryBuyWeapon(GameObject seledtedItem)
+    public void TryBuyWeapon(GameObject selectedItem)
     {
         SoundMgr.Instance.StartSound(2, 1f);
         // 선택한 무기의 가격을 읽어들인다
-        string prc = seledtedItem.transform.GetChild(0).GetComponent<UILabel>().text;
+        string prc = selectedItem.transform.GetChild(0).GetComponent<UILabel>().text;
         string convert = System.Text.RegularExpressions.Regex.Replace(prc,@"\D", string.Empty);
         int buyPrice = Int32.Parse(convert);
-        int num = Convert.ToInt32(seledtedItem.transform.parent.parent.name);
+        int num = Convert.ToInt32(selectedItem.transform.parent.parent.name);
 
         if(playerData.Gold < buyPrice)
         {
